@@ -1,6 +1,5 @@
 using Reason.rsEngine.rsEngineSvc.ServiceLibrary;
 using Reason.rsEngine.rsEngineSvc.ServiceLibrary.ServiceApplication;
-using Reason.rsEngine.rsEngineSvc.ServiceLibrary.UDInterface;
 using System;
 using System.Configuration.Install;
 using System.Reflection;

@@ -1,6 +1,7 @@
 using System;
 using System.ServiceProcess;
 using Reason.rsEngine;
+using Reason.rsEngine.rsEngineSvc;
 using System.Configuration.Install;
 using System.Reflection;
 using System.Diagnostics;

@@ -26,7 +26,7 @@ namespace Reason.rsEngine.rsEngineSvc
             _serviceInstaller.DisplayName = rsResources.NAME;
             _serviceInstaller.Description = rsResources.Service;
             _serviceInstaller.StartType = ServiceStartMode.Automatic;
-            _serviceInstaller.Committed += delegate { };
+            _serviceInstaller.Committed += delegate { OnCommited(); };
             Installers.AddRange(new Installer[] { _processInstaller, _serviceInstaller });
         }
 

@@ -30,6 +30,11 @@ namespace Reason.rsEngine.rsEngineSvc
             CanShutdown = true;
         }
 
+        private void InitializeBase(ServiceBase service)
+        {
+            Core.GetInstance.Initialize("");
+        }
+
         private void InitializeComponent()
         {
             ServiceName = "rsEngine";

@@ -1,14 +1,8 @@
 using System.ServiceModel;
 using System.Runtime.CompilerServices;
 using Reason.rsEngine.rsEngineSvc.Services.Scan.OnDemand;
-using Reason.rsEngine.rsEngineSvc.RPC.JSON;
-using Reason.rsEngine.rsEngineSvc.RPC.JSON.Callbacks;
-using Reason.rsEngine.rsEngineSvc.RPC.JSON.Responses;
 using Reason.rsEngine.rsEngineSvc.Services.Scan.Facade;
 using Reason.rsLogger;
-using Reason.rsEngine.Scan.OnAccess;
-using Reason.rsEngine.Helper.Policy;
-using Reason.rsEngine.Updater.Cloud;
 
 namespace Reason.rsEngine.rsEngineSvc.Services.Scan
 {

@@ -1,0 +1,7 @@
+namespace Reason.rsLogger
+{
+    public static class GeneralMessages
+    {
+        public const string rsException = "An exception occurred";
+    }
+}
