@@ -469,7 +469,7 @@ namespace ScanReporting
 			var maxLines = 5;
 			var currentLines = 1;
 
-			foreach (char c in text)
+			foreach (char c in text.Replace("\r\n", "\n"))
 			{
 				if (Environment.NewLine.Contains(c))
 				{

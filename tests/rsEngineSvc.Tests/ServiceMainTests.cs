@@ -1,5 +1,8 @@
+using System;
 using System.IO;
+using System.Reflection;
 using System.ServiceProcess;
+using CrashReporting;
 using Reason.rsEngine;
 using Reason.rsEngine.rsEngineSvc;
 using Reason.rsLogger;
@@ -49,6 +52,17 @@ namespace rsEngineSvc.Tests
             Assert.Contains("Service=Service received OnResume signal. Service stopped.",
                 Appended("Business.log", () => _service.Power(PowerBroadcastStatus.ResumeSuspend)));
             Assert.Equal("", Appended("Business.log", () => _service.Power(PowerBroadcastStatus.BatteryLow)));
+        }
+
+        [Fact]
+        public void PowerEvents_LeaveCrashReportsOnOnceResumed()
+        {
+            _service.Power(PowerBroadcastStatus.Suspend);
+            _service.Power(PowerBroadcastStatus.ResumeSuspend);
+            _service.Power(PowerBroadcastStatus.BatteryLow);
+            var report = typeof(CrashReporter).GetMethod("OnUnhandledException", BindingFlags.NonPublic | BindingFlags.Static);
+            Assert.Contains("crash after resume", Appended("CrashReport.log",
+                () => report.Invoke(null, new object[] { null, new UnhandledExceptionEventArgs(new Exception("crash after resume"), false) })));
         }
 
         [Fact]

@@ -35,8 +35,11 @@ internal static bool Start()
 
 	Manager.Start();
 
+	var vStarted = System.Environment.TickCount;
 	do
 	{
+		if(System.Environment.TickCount - vStarted > 60000)
+			return(false); //< gave up waiting a minute for the manager
 		Thread.Sleep(10); //< to continue
 	} while(Reason.rsEngine.Protection.Programs.Manager.Status() != (int)Reason.rsEngine.Protection.Programs.Manager.ServiceStatusNo.STATUS.ACTIVE);
 

@@ -100,7 +100,7 @@ namespace Reason.rsEngine.rsEngineSvc
                 var vAppLogger = Application.GetInstance;
                 vAppLogger?.LogDebugEvent("rsEngine", "Power Event => " + powerStatus, null);
 
-                CrashReporter.SetDiagnosticsEnabled(false);
+                CrashReporter.SetDiagnosticsEnabled(powerStatus != PowerBroadcastStatus.Suspend);
 
                 var vBusinessLog = Business.GetInstance;
 

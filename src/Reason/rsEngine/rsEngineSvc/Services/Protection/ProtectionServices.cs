@@ -26,8 +26,11 @@ internal static bool Start()
 
 	Manager.Start();
 
+	var vStarted = System.Environment.TickCount;
 	do
 	{
+		if(System.Environment.TickCount - vStarted > 60000)
+			return(false); //< gave up waiting a minute for the manager
 		Thread.Sleep(10); //< to continue
 	} while(Manager.Status() != (int)Manager.ServiceStatusNo.STATUS.ACTIVE);
 
@@ -77,7 +80,9 @@ internal static bool Start()
 	if(Manager.IsRunning())
 		return(true);
 
-	return(true);
+	Manager.Start();
+
+	return(Manager.IsRunning());
 }//service.Start
 
 
