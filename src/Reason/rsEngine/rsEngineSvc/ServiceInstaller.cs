@@ -50,7 +50,7 @@ namespace Reason.rsEngine.rsEngineSvc
                     throw new Exception(String.Format("Failed to open service: Error {0}", Marshal.GetLastWin32Error()));
 
                 ConfigureServiceFailureActions(hService);
-                ConfigureConfigureServiceSidInfo(hService);
+                ConfigureServiceSidInfo(hService);
 
                 if (Core.GetInstance.WscClientEnable)
                     ConfigureServiceLaunchProtection(hService);
@@ -102,7 +102,7 @@ namespace Reason.rsEngine.rsEngineSvc
             }
         }
 
-        private static void ConfigureConfigureServiceSidInfo(IntPtr hService)
+        private static void ConfigureServiceSidInfo(IntPtr hService)
         {
             IntPtr lpServiceSid = IntPtr.Zero;
 
@@ -136,38 +136,38 @@ namespace Reason.rsEngine.rsEngineSvc
 
         private static void ConfigureServiceFailureActions(IntPtr hService)
         {
-            IntPtr lpServiceSid = IntPtr.Zero;
+            IntPtr lpFailureActions = IntPtr.Zero;
             IntPtr lpsaActions = IntPtr.Zero;
 
             try
             {
-                var actions = new NativeMethods.SC_ACTION
+                var firstAction = new NativeMethods.SC_ACTION
                 {
                     Type = NativeMethods.SC_ACTION_TYPE.SC_ACTION_RESTART,
                     Delay = 15000
                 };
 
                 const uint dwActionsSize = 3;
-                lpsaActions = Marshal.AllocHGlobal(Marshal.SizeOf(actions) * (int)dwActionsSize);
-                Marshal.StructureToPtr(actions, lpsaActions, false);
+                lpsaActions = Marshal.AllocHGlobal(Marshal.SizeOf(firstAction) * (int)dwActionsSize);
+                Marshal.StructureToPtr(firstAction, lpsaActions, false);
 
-                var action = new NativeMethods.SC_ACTION
+                var secondAction = new NativeMethods.SC_ACTION
                 {
                     Type = NativeMethods.SC_ACTION_TYPE.SC_ACTION_RESTART,
                     Delay = 60000
                 };
 
-                IntPtr cp = new IntPtr(lpsaActions.ToInt64() + Marshal.SizeOf(actions));
-                Marshal.StructureToPtr(action, cp, false);
+                IntPtr lpSecondAction = new IntPtr(lpsaActions.ToInt64() + Marshal.SizeOf(firstAction));
+                Marshal.StructureToPtr(secondAction, lpSecondAction, false);
 
-                var firstAction = new NativeMethods.SC_ACTION
+                var thirdAction = new NativeMethods.SC_ACTION
                 {
                     Type = NativeMethods.SC_ACTION_TYPE.SC_ACTION_RESTART,
                     Delay = 300000
                 };
 
-                IntPtr fp = new IntPtr(cp.ToInt64() + Marshal.SizeOf(action));
-                Marshal.StructureToPtr(firstAction, fp, false);
+                IntPtr lpThirdAction = new IntPtr(lpSecondAction.ToInt64() + Marshal.SizeOf(secondAction));
+                Marshal.StructureToPtr(thirdAction, lpThirdAction, false);
 
                 var failureActions = new NativeMethods.SERVICE_FAILURE_OPTIONS
                 {
@@ -178,12 +178,12 @@ namespace Reason.rsEngine.rsEngineSvc
                     lpsaActions = lpsaActions
                 };
 
-                lpServiceSid = Marshal.AllocHGlobal(Marshal.SizeOf(failureActions));
-                Marshal.StructureToPtr(failureActions, lpServiceSid, false);
+                lpFailureActions = Marshal.AllocHGlobal(Marshal.SizeOf(failureActions));
+                Marshal.StructureToPtr(failureActions, lpFailureActions, false);
 
                 if (!NativeMethods.ChangeServiceConfig2(hService,
                     NativeMethods.SERVICE_CONFIG.SERVICE_CONFIG_FAILURE_ACTIONS,
-                    lpServiceSid))
+                    lpFailureActions))
                 {
                     throw new Exception(String.Format("Failed to change service configuration: Error {0}", Marshal.GetLastWin32Error()));
                 }
@@ -194,8 +194,8 @@ namespace Reason.rsEngine.rsEngineSvc
             }
             finally
             {
-                if (lpServiceSid != IntPtr.Zero)
-                    Marshal.FreeHGlobal(lpServiceSid);
+                if (lpFailureActions != IntPtr.Zero)
+                    Marshal.FreeHGlobal(lpFailureActions);
 
                 if (lpsaActions != IntPtr.Zero)
                     Marshal.FreeHGlobal(lpsaActions);
