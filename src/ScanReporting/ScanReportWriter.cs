@@ -367,7 +367,7 @@ namespace ScanReporting
 		{
 			var job = ev.Job;
 
-			// 1.2 : finish the job
+			// Finish the job
 			if (QuarantineOperationStore.ContainsKey(job.ID))
 			{
 				if (QuarantineOperationStore.Get(ev.Job.ID).Status == OperationStatus.Pending)
@@ -378,7 +378,7 @@ namespace ScanReporting
 				}
 			}
 
-			// 1.1: Progress message
+			// Progress message
 			if (QuarantineOperationStore.ContainsKey(job.ID))
 			{
 				if (QuarantineOperationStore.Get(ev.Job.ID).CurrentOperation != null &&
@@ -394,7 +394,7 @@ namespace ScanReporting
 				}
 			}
 
-			// 1.3: get director for real detection
+			// Get director for real detection
 			Guid director = Guid.Empty;
 			if (QuarantineOperationStore.Get(ev.Job.ID) != null)
 			{
@@ -406,25 +406,25 @@ namespace ScanReporting
 				}
 			}
 
-			// 1.4: get the potential detection id from detection store
+			// Get the potential detection id from detection store
 			var detList = DetectionStore.GetStoreDetections();
-			var detectionz = detList.Find(d => d.ID == director);
+			var listedDetection = detList.Find(d => d.ID == director);
 
-			// 1.5: set success for detection to ignored when it succeeded, otherwise set partialfail for this
+			// Set success for detection to ignored when it succeeded, otherwise set partialfail for this
 			// NOTE : if the detection is listed, set the status
 			var status = ev.Job.Status == JobStatus.Success || ev.Job.Status == JobStatus.PartialSuccess
 				? DetectionStatus.Ignored
 				: DetectionStatus.PartialFail;
-			if (detectionz != null)
+			if (listedDetection != null)
 			{
 				if (status == DetectionStatus.Ignored)
 				{
-					if (detectionz.QuarantineID == Guid.Empty)
+					if (listedDetection.QuarantineID == Guid.Empty)
 					{
 						if (job.Id2 != Guid.Empty)
 						{
 							DetectionStore.SetDetectionStatus(director, status);
-							detectionz.QuarantineID = job.Id2;
+							listedDetection.QuarantineID = job.Id2;
 						}
 						else
 						{
@@ -508,9 +508,7 @@ namespace ScanReporting
 				descriptionLines.Add(line);
 			}
 
-			var description = string.Join(Environment.NewLine, descriptionLines) + "..";
-
-			return description;
+			return string.Join(Environment.NewLine, descriptionLines) + "..";
 		}
 
 		private static void LogDetection(AbstractDetection detection, bool isFlagged, string message, Func<Dictionary<string, string>> fieldFactory)
