@@ -11,7 +11,7 @@ namespace EngineLauncher
     {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static void Main(System.String[] args)
+        private static void Main(string[] args)
         {
             try
             {
